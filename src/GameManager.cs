@@ -172,12 +172,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every 3 seconds a group comes at the squad from just outside the view. A letter that has just
+    /// Every 4 seconds a group comes at the squad from just outside the view. A letter that has just
     /// joined comes first; the bosses come one at a time.
     /// </summary>
     private IEnumerator UpdateEnemy()
     {
-        WaitForSeconds waitSec = new WaitForSeconds(3f);
+        WaitForSeconds waitSec = new WaitForSeconds(4f);
         float startTime = Time.time;
 
         while (true)
@@ -194,7 +194,8 @@ public class GameManager : MonoBehaviour
             if (isBoss && enemyCountDic[letter] > 0)
                 letter = 'e';
 
-            int count = (isBoss || letter == 'm' || letter == '3') ? 1 : Util.GetRand(3, 7);
+            // Groups grow as the battle goes on: two or three at first, up to ten.
+            int count = (isBoss || letter == 'm' || letter == '3') ? 1 : Util.GetRand(2, 3 + joined);
             ActivateEnemy(letter, count);
         }
     }

@@ -12,7 +12,7 @@ public static class UnitInfoTable
     public static Dictionary<char, UnitInfo> unitTable = new Dictionary<char, UnitInfo>
     {
         //                      id letter  hp  min max buff speed size range sight buffR atkDelay buffDelay attack buff  once   chasing
-        { 'A', new UnitInfo(0,  'A', 30,   3,  5,  0, 3f, 1f,   0.3f, 6f,  0f, 1.0f, 0f, true,  false, false, true) },
+        { 'A', new UnitInfo(0,  'A', 40,   3,  5,  0, 3f, 1f,   0.3f, 6f,  0f, 1.0f, 0f, true,  false, false, true) },
         { 'K', new UnitInfo(1,  'K', 50,   6,  9,  0, 3f, 1f,   0.3f, 6f,  0f, 1.0f, 0f, true,  false, false, true) },
         { 'D', new UnitInfo(2,  'D', 60,   4,  6,  0, 3f, 1.2f, 0.5f, 6f,  0f, 1.5f, 0f, true,  false, false, true) },
         { 'F', Ranged(new UnitInfo(3, 'F', 50, 4, 7, 0, 3f, 1.2f, 2.5f, 6f, 0f, 2.0f, 0f, true, false, false, false)) },
@@ -26,9 +26,9 @@ public static class UnitInfoTable
         { '!', Ranged(new UnitInfo(11, '!', 100, 5, 10, 0, 3f, 1.5f, 5f, 7f, 0f, 3.0f, 0f, true, false, false, false)) },
 
         // 적 글자: isChasing enemies hit when their attack box meets the target, the others from range.
-        { 'e', Enemy(new UnitInfo(20, 'e', 20,   2,  4, 0, 3f, 1f,   0.3f, 7f,  0f, 1.5f, 0f, true, false, false, true), 5) },
+        { 'e', Enemy(new UnitInfo(20, 'e', 12,   1,  3, 0, 3f, 1f,   0.3f, 7f,  0f, 2.0f, 0f, true, false, false, true), 5) },
         { '1', Enemy(new UnitInfo(21, '1', 45,   4,  7, 0, 3f, 1.2f, 0.3f, 7f,  0f, 1.5f, 0f, true, false, false, true), 10) },
-        { 'l', Enemy(new UnitInfo(22, 'l', 20,   3,  5, 0, 3f, 1f,   5f,   8f,  0f, 2.5f, 0f, true, false, false, false), 8) },
+        { 'l', Enemy(new UnitInfo(22, 'l', 12,   2,  3, 0, 3f, 1f,   5f,   8f,  0f, 3.0f, 0f, true, false, false, false), 8) },
         { '2', Enemy(new UnitInfo(23, '2', 40,   5,  8, 0, 3f, 1.2f, 6f,   8f,  0f, 2.5f, 0f, true, false, false, false), 15) },
         { 'm', Enemy(new UnitInfo(24, 'm', 150,  8, 12, 0, 2f, 2f,   2.5f, 8f,  0f, 3.0f, 0f, true, false, false, false), 50) },
         { '3', Enemy(new UnitInfo(25, '3', 300, 12, 18, 0, 2f, 2.5f, 3f,   8f,  0f, 3.0f, 0f, true, false, false, false), 100) },

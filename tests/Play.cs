@@ -44,7 +44,8 @@ public static class Play
     public static void Load(string name)
     {
         SceneManager.LoadSceneAsync(name);
-        Engine.Run(Engine.SceneLoadTime);
+        // The scene loads in the last of these frames; one more runs its Start.
+        Engine.Run(Engine.SceneLoadTime + Engine.FrameTime);
         Assert.Equal(name, SceneManager.GetActiveScene().name);
     }
 

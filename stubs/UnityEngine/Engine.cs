@@ -56,7 +56,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingScene;
         static double pendingAt;
         static AsyncOperation pendingOperation;
@@ -81,7 +81,11 @@ namespace UnityEngine
         /// <summary>Removes every object, tween, coroutine and timer; time starts again at 0.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             roots.Clear();
             behaviours.Clear();
@@ -296,7 +300,7 @@ namespace UnityEngine
         #region messages
         static MethodInfo FindMethod(Type type, string name, int parameterCount)
         {
-            (Type, string) key = (type, name + "/" + parameterCount);
+            (Type, string, int) key = (type, name, parameterCount);
             if (methodCache.TryGetValue(key, out MethodInfo cached)) return cached;
             MethodInfo found = null;
             for (Type t = type; t != null && found == null; t = t.BaseType)
@@ -310,7 +314,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in list)
             {
-                if (!mb.started || !mb.isActiveAndEnabled) continue;
+                if (!mb.started || FindMethod(mb.GetType(), message, 0) == null || !mb.isActiveAndEnabled) continue;
                 Send(mb, message);
             }
         }
@@ -481,7 +485,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo field in type.GetFields(AnyInstance))
             {
-                if (field.IsNotSerialized || field.IsInitOnly || field.IsLiteral) continue;
+                if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly || field.IsLiteral) continue;
                 if (!engineType && !field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
                 if (TryCopy(field.GetValue(source), map, engineType, out object value)) field.SetValue(target, value);
             }
@@ -579,14 +583,25 @@ namespace UnityEngine
         }
         #endregion
 
+        /// <summary>Only renderers whose object has a script listening for visibility need watching.</summary>
+        static bool HasVisibilityReceivers(Renderer renderer)
+        {
+            List<Component> components = renderer.gameObject.components;
+            if (renderer.receiverCheckCount == components.Count) return renderer.hasReceivers;
+            renderer.receiverCheckCount = components.Count;
+            renderer.hasReceivers = components.Exists(c => c is MonoBehaviour
+                && (FindMethod(c.GetType(), "OnBecameVisible", 0) != null || FindMethod(c.GetType(), "OnBecameInvisible", 0) != null));
+            return renderer.hasReceivers;
+        }
+
         static void CheckVisibility()
         {
             Camera camera = Camera.main;
             foreach (Renderer renderer in renderers.ToArray())
             {
-                if (renderer.destroyed) continue;
-                bool visible = camera != null && renderer.enabledFlag && InScene(renderer.gameObject)
-                    && renderer.gameObject.activeInHierarchy && camera.Sees(renderer.bounds);
+                if (renderer.destroyed || !HasVisibilityReceivers(renderer)) continue;
+                bool visible = camera != null && renderer.enabledFlag && renderer.gameObject.activeInHierarchy
+                    && InScene(renderer.gameObject) && camera.Sees(renderer.bounds);
                 if (visible == renderer.isVisible) continue;
                 renderer.isVisible = visible;
                 foreach (Component c in renderer.gameObject.components.ToArray())

@@ -87,7 +87,7 @@ namespace UnityEngine
             foreach (Collider2D collider in Engine.colliders)
             {
                 if (collider.destroyed || !collider.enabledFlag || (layerMask & (1 << collider.gameObject.layer)) == 0) continue;
-                if (!Engine.InScene(collider.gameObject) || !collider.gameObject.activeInHierarchy) continue;
+                if (!collider.gameObject.activeInHierarchy || !Engine.InScene(collider.gameObject)) continue;
                 if (collider.Overlaps(point, radius)) hits.Add(collider);
             }
             return hits.ToArray();

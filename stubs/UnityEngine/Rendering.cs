@@ -26,7 +26,8 @@ namespace UnityEngine
 
     public abstract class Renderer : Behaviour
     {
-        [NonSerialized] internal bool isVisible;
+        [NonSerialized] internal bool isVisible, hasReceivers;
+        [NonSerialized] internal int receiverCheckCount = -1;
 
         public abstract Bounds bounds { get; }
 
