@@ -409,11 +409,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == owner && (methodName == null || i.methodName == methodName));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invokes.Exists(i => i.owner == owner && i.methodName == methodName);
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry entry in invokes.ToArray())
@@ -450,7 +445,6 @@ namespace UnityEngine
             go.transform.localPositionValue = from.localPositionValue;
             go.transform.localRotationValue = from.localRotationValue;
             go.transform.localScaleValue = from.localScaleValue;
-            if (from is RectTransform rect) ((RectTransform)go.transform).sizeDelta = rect.sizeDelta;
             map[source] = go;
             map[from] = go.transform;
             foreach (Component component in source.components)

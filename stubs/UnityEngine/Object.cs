@@ -10,9 +10,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     public class Object
     {
         internal bool destroyed;
@@ -216,8 +213,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
@@ -225,11 +220,9 @@ namespace UnityEngine
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 localPositionValue;
         internal Quaternion localRotationValue = Quaternion.identity;
@@ -272,12 +265,6 @@ namespace UnityEngine
             get { return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRotationValue.eulerAngles; }
@@ -289,8 +276,6 @@ namespace UnityEngine
             get { return rotation * Vector3.up; }
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Transform parent
         {
@@ -311,15 +296,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-
-        public Transform Find(string name)
-        {
-            foreach (Transform child in children)
-                if (child.name == name) return child;
-            return null;
-        }
-
-        public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -370,8 +346,6 @@ namespace UnityEngine
     /// <summary>A UI transform; its anchored position is its local position under its parent.</summary>
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100f, 100f);
-
         public Vector2 anchoredPosition
         {
             get { return localPositionValue; }

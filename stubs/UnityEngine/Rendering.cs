@@ -83,7 +83,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main

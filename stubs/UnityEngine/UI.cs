@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         readonly List<Action> listeners = new List<Action>();
 
         public void AddListener(Action call) { listeners.Add(call); }
-        public void RemoveListener(Action call) { listeners.Remove(call); }
         public void Invoke() { foreach (Action call in listeners.ToArray()) call(); }
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Events
         readonly List<Action<T0>> listeners = new List<Action<T0>>();
 
         public void AddListener(Action<T0> call) { listeners.Add(call); }
-        public void RemoveListener(Action<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg) { foreach (Action<T0> call in listeners.ToArray()) call(arg); }
     }
 }
