@@ -44,8 +44,6 @@ public static class Build
         return go;
     }
 
-    public static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
     public static SpriteRenderer SpriteObj(string name, Transform parent, Sprite sprite, float x = 0f, float y = 0f)
     {
         SpriteRenderer renderer = Obj(name, parent, x, y).AddComponent<SpriteRenderer>();
