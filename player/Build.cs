@@ -132,11 +132,11 @@ public static class Build
         audio.bgmChannel = go.AddComponent<AudioSource>();
         audio.effectChannel = go.AddComponent<AudioSource>();
         audio.clipList = new List<AudioClip>();
-        string[] names = { "bgm", "button", "hotairballoon_takeoff", "loading_clound", "coin_bag", "a_sound", "k_sound", "k_sound_voice",
+        string[] names = { "bgm", "bgm_battle", "button", "hotairballoon_takeoff", "loading_clound", "coin_bag", "a_sound", "k_sound", "k_sound_voice",
             "d_sound", "f_sound", "q_sound", "t_sound", "p_sound", "s_sound", "m_sound", "m_sound_2", "w_sound_cloud", "w_sound_rainbow",
             "dictionary_sound", "dustenemy_1", "dustenemy_2", "dust_enemy_die", "die_dust_1", "stoneboss_sound", "foot_boss",
             "foot_boss_dead", "tougue_boss_sound", "tougue_boss_die" };
         foreach (string name in names)
-            audio.clipList.Add(AudioClip.Create(name, name == "bgm" ? 44100 * 60 : 22050, 1, 44100, false));
+            audio.clipList.Add(AudioClip.Create(name, name.StartsWith("bgm") ? 44100 * 60 : 22050, 1, 44100, false));
     }
 }

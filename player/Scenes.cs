@@ -61,9 +61,11 @@ public static class Scenes
         for (char letter = 'A'; letter <= 'Z'; letter++)
         {
             letterSprites.Add(Art(letter.ToString()));
-            MainUnit walker = Obj("Walker", mainUnitManager.alphabetCharactersParentTransform).AddComponent<MainUnit>();
+            // The walker's sprite sits on the walker itself: MainUnit tweens both as one transform.
+            SpriteRenderer walkerSprite = SpriteObj("Walker", mainUnitManager.alphabetCharactersParentTransform, null);
+            MainUnit walker = walkerSprite.gameObject.AddComponent<MainUnit>();
             walker.ownTransform = walker.transform;
-            walker.ownSpriteObject = Pair(SpriteObj("WalkerSprite", walker.transform, null));
+            walker.ownSpriteObject = Pair(walkerSprite);
             walker.ownShadowSpriteObject = Pair(SpriteObj("WalkerShadow", walker.transform, Art("WalkerShadow", 1f, 1.2f)));
             walkers.Add(walker);
         }

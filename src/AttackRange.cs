@@ -23,7 +23,7 @@ public class AttackRange : MonoBehaviour
 
         // Each yoyo leg lasts 0.2 s, so there are _sec / 0.2 legs, at least 2 so the fade always
         // returns. For _sec = 1: 5 legs. An odd count ends faded out.
-        ownSpriteObject.ownSpriteRenderer.DOFade (0f, 0.2f).SetLoops ((int)Mathf.Clamp ((int)(_sec / 0.2f), 2, _sec), LoopType.Yoyo).OnComplete (delegate
+        ownSpriteObject.ownSpriteRenderer.DOFade (0f, 0.2f).SetLoops ((int)Mathf.Max ((int)(_sec / 0.2f), 2), LoopType.Yoyo).OnComplete (delegate
         {
             gameObject.SetActive (false);
         });
@@ -39,7 +39,7 @@ public class AttackRange : MonoBehaviour
         ownSpriteObject.ownTransform.localScale = Vector3.one * _scale;
         ownSpriteObject.ownSpriteRenderer.color = new Color (1f, 1f, 1f, 1f);
 
-        ownSpriteObject.ownSpriteRenderer.DOFade (0f, 0.2f).SetLoops ((int)Mathf.Clamp ((int)(_sec / 0.2f), 2, _sec), LoopType.Yoyo).OnComplete (delegate
+        ownSpriteObject.ownSpriteRenderer.DOFade (0f, 0.2f).SetLoops ((int)Mathf.Max ((int)(_sec / 0.2f), 2), LoopType.Yoyo).OnComplete (delegate
         {
             gameObject.SetActive (false);
         });

@@ -102,13 +102,10 @@ public class AttackerUnitContent : MonoBehaviour
         if (DataManager.Instance.Money < money)
             Disable (false);
 
-        // On reaching the cap this returns before SaveData, so the final purchase relies on some
-        // later save.
         if (DataManager.Instance.AttackerCount >= 150)
         {
             SocialPlatformManager.Instance.ReportAchievementProgress ("ACHIEVEMENT_ID_ATTACKER_MAX", 100d);
             Disable (true);
-            return;
         }
 
         DataManager.Instance.SaveData ();

@@ -94,6 +94,11 @@ public class GameManager : MonoBehaviour
 
     private void Start()
     {
+        // Every battle's key gauge starts from the first max; KeyGauge raises it per key.
+        CustomConstants.KEY_ENERGY_MAX = 20;
+        AudioManager.Instance.SetBGM("bgm_battle");
+        AudioManager.Instance.PlayBGM(true, 3f);
+
         TakeOff();
         PlacePrison();
 

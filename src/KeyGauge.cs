@@ -103,7 +103,7 @@ public class KeyGauge : MonoBehaviour
                     // Setting KeyEnergy likely raises onKeyEnergyChange again, and this runs
                     // before the max rises, so the leftover is scaled against the old max.
                     GameManager.Instance.KeyEnergy -= CustomConstants.KEY_ENERGY_MAX;
-                    // This changes a shared static, so every later ratio uses the larger max.
+                    // Every later ratio in this battle uses the larger max; GameManager resets it.
                     CustomConstants.KEY_ENERGY_MAX += 5;
                     // Four yoyo loops of 0.1s fade in and out twice, about 0.4s, ending hidden.
                     keyFullImage.DOFade(1f, 0.1f)

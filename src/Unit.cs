@@ -39,6 +39,7 @@ public class Unit : MonoBehaviour {
 
 	[SerializeField]
 	protected int curHP;
+	protected int maxHP;
 	[SerializeField]
 	protected eUnitState curState;
 	/// <summary>
@@ -106,9 +107,8 @@ public class Unit : MonoBehaviour {
 		set {	
 			int old = curHP;
 			curHP = value;
-			// HP is capped at ownInfo.hp even when Activate raised it through upgrades, so any
-			// later heal drops an upgraded unit back to the base cap.
-			if(curHP > ownInfo.hp) curHP = ownInfo.hp;
+			// HP is capped at the HP Activate gave the unit, upgrades included.
+			if(curHP > maxHP) curHP = maxHP;
 
 			// Damage text and the flash only apply while the unit was still alive before this
 			// change; a dead unit at zero or below gets neither.
@@ -207,6 +207,7 @@ public class Unit : MonoBehaviour {
 		} else {
 			curHP = _info.hp;
 		}
+		maxHP = curHP;
 		#endregion
 		
 		isScaling = true;

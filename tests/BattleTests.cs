@@ -101,6 +101,9 @@ public class BattleTests
         Unit a = Arena.Friendly('A', 0f, 0f), aTarget = Arena.Enemy('1', 0.8f, 0f);
         Unit k = Arena.Friendly('K', 20f, 0f), kTarget = Arena.Enemy('1', 20.8f, 0f);
         Unit d = Arena.Friendly('D', -20f, 0f), dTarget = Arena.Enemy('1', -19.2f, 0f);
+        // Level 5 gives K 60 HP, and a hit takes from that, not from the base 50.
+        k.CurHP -= 3;
+        Assert.Equal(57, k.CurHP);
 
         Assert.True(Arena.Ever(3f, () => Arena.Showing<CrackEffect>()));
         Play.Wait(1f);
@@ -207,14 +210,17 @@ public class BattleTests
         Unit tTarget = Arena.Friendly('A', 30f, 30f);
         Arena.Enemy('t', 28f, 31f);
 
-        bool enemyMissile = false, marker = false;
+        bool enemyMissile = false;
+        float marker = 0f, longestMarker = 0f;
         Arena.Ever(6f, () =>
         {
             enemyMissile |= Object.FindObjectsOfType<MissileObject>().Any(m => m.ownSpriteObject.ownSpriteRenderer.sprite.name == "EnemyMissile");
-            marker |= Arena.Showing<AttackRange>();
+            marker = Arena.Showing<AttackRange>() ? marker + Engine.FrameTime : 0f;
+            longestMarker = System.Math.Max(longestMarker, marker);
             return false;
         });
-        Assert.True(enemyMissile && marker);
+        // The bosses' markers blink for about the 2.9 s before their attack.
+        Assert.True(enemyMissile && longestMarker > 2f, "marker " + longestMarker);
         Assert.All(new[] { eTarget, lTarget, mTarget, bTarget, tTarget }, u => Assert.True(u.CurHP < 40, u.name));
     }
 
@@ -281,6 +287,9 @@ public class BattleTests
         Assert.True(keyGauge.keyImage.gameObject.activeSelf);
         Play.Wait(0.6f);
         Assert.Equal(3f / 20f, keyGauge.keyGaugeBar.fillAmount, 3);
+
+        Play.Load("game");
+        Assert.Equal(20, CustomConstants.KEY_ENERGY_MAX);
     }
 
     [Fact]

@@ -31,7 +31,6 @@ public static class Play
         if (save != null)
             foreach (KeyValuePair<string, int> pair in save) PlayerPrefs.SetInt(pair.Key, pair.Value);
         typeof(DataManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        CustomConstants.KEY_ENERGY_MAX = 20;
         Scenes.Register();
     }
 

@@ -76,8 +76,17 @@ public class TitleTests
         Assert.False(walkers.Single(w => w.letter == 'A').ownShadowSpriteObject.ownTransform.gameObject.activeSelf);
 
         Vector3[] before = walkers.Select(w => w.transform.position).ToArray();
-        Play.Wait(5f);
+        // A walker walks to each target before it picks the next, so it turns only now and then.
+        bool[] facing = walkers.Select(w => w.ownSpriteObject.ownSpriteRenderer.flipX).ToArray();
+        int turns = 0;
+        Arena.Ever(10f, () =>
+        {
+            for (int i = 0; i < walkers.Length; i++)
+                if (walkers[i].ownSpriteObject.ownSpriteRenderer.flipX != facing[i]) { facing[i] = !facing[i]; turns++; }
+            return false;
+        });
         Assert.All(walkers.Select((w, i) => (w, i)), p => Assert.NotEqual(before[p.i], p.w.transform.position));
+        Assert.InRange(turns, 1, walkers.Length * 4);
     }
 
     [Fact]
@@ -192,6 +201,11 @@ public class TitleTests
         Assert.Equal("MAX", Play.Named("AttackerPrice").GetComponent<Text>().text);
         Assert.NotNull(Play.Named("BuyButtonCover"));
         Assert.True(Reported("ACHIEVEMENT_ID_ATTACKER_MAX"));
+
+        string prefs = PlayerPrefs.FilePath;
+        Play.Fresh();
+        PlayerPrefs.FilePath = prefs;
+        Assert.Equal(150, DataManager.Instance.AttackerCount);
     }
 
     [Fact]
@@ -272,6 +286,13 @@ public class TitleTests
         }
         Assert.Contains("LOADING..", dots);
         Assert.Equal("game", SceneManager.GetActiveScene().name);
+
+        // The battle plays its own music, so the title's music starts again on the way back.
+        Engine.Frame(Engine.FrameTime);
+        Assert.Equal("bgm_battle", AudioManager.Instance.bgmChannel.clip.name);
+        Play.Load("main");
+        Assert.Equal("bgm", AudioManager.Instance.bgmChannel.clip.name);
+        Assert.True(AudioManager.Instance.bgmChannel.isPlaying);
     }
 
     [Fact]
