@@ -25,11 +25,13 @@ public class AttackerUnitContent : MonoBehaviour
         money = UnitInfoTable.unitMoneyTable [letter] * (DataManager.Instance.AttackerCount + 1);
         moneyText.text = money.ToString ();
         damageText.text = UnitInfoTable.unitTable [letter].minAttack.ToString () + " - " + UnitInfoTable.unitTable [letter].maxAttack.ToString ();
-        // This scales attackRange by 100 before the clamp, unlike the inventory panel, so the two
-        // screens can show different numbers for one unit.
-        rangeText.text = ((int)Mathf.Clamp (UnitInfoTable.unitTable [letter].attackRange * 100f, 1f, UnitInfoTable.unitTable [letter].attackRange + 1f) * 100).ToString ();
+        // Shown as the inventory panel shows it: at least 1, times 100.
+        rangeText.text = ((int)(Mathf.Clamp (UnitInfoTable.unitTable [letter].attackRange, 1f, UnitInfoTable.unitTable [letter].attackRange + 1f) * 100)).ToString ();
         hpText.text = UnitInfoTable.unitTable [letter].hp.ToString ();
         buttonCover.gameObject.SetActive (false);
+        moneyText.color = new Color (moneyText.color.r, moneyText.color.g, moneyText.color.b, 1f);
+        moneyIcon.color = Color.white;
+        buttonImage.color = Color.white;
 
         if (DataManager.Instance.Money < money)
             Disable (false);

@@ -40,7 +40,7 @@ public class CameraController : MonoBehaviour
         // Each axis is stopped separately. Limits widen with zoom, e.g. x ±84 at size 11.
         if (sWorldPosition.x + _direction.x < - 80.0f - 4 * (Camera.main.orthographicSize / 11.0f) || eWorldPosition.x + _direction.x > 80.0f + 4 * (Camera.main.orthographicSize / 11.0f))
             returnDirection.x = 0;
-        if (sWorldPosition.y + _direction.y > 40.0f + 5 * (Camera.main.orthographicSize / 11.0f) || eWorldPosition.y + _direction.y < -40.0f - 5 * (Camera.main.orthographicSize / 11.0f))
+        if (eWorldPosition.y + _direction.y > 40.0f + 5 * (Camera.main.orthographicSize / 11.0f) || sWorldPosition.y + _direction.y < -40.0f - 5 * (Camera.main.orthographicSize / 11.0f))
             returnDirection.y = 0;
 
         return returnDirection;

@@ -46,13 +46,13 @@ public class Devil : Unit {
 				//업그레이드에 따른 능력치 상승
 				int level = DataManager.Instance.unitLevelTable[ownInfo.letter];
 				// Each level above 1 adds unitUpgradeUnitTable[letter] to the minimum roll against
-				// units; the maximum stays the same.
+				// units and the jail; the maximum stays the same.
 				int plus = (Mathf.Clamp(level, 1, 11) - 1) * UnitInfoTable.unitUpgradeUnitTable[ownInfo.letter];
 
 				if(targetUnit)
 					targetUnit.CurHP -= Util.GetRand(ownInfo.minAttack + plus, ownInfo.maxAttack + 1);
 				else 
-					targetTransform.GetComponent<RescueUnit>().CurHP -= Util.GetRand(ownInfo.minAttack + (int)((float)ownInfo.minAttack * plus), ownInfo.maxAttack + 1);
+					targetTransform.GetComponent<RescueUnit>().CurHP -= Util.GetRand(ownInfo.minAttack + plus, ownInfo.maxAttack + 1);
 
 				ownSpriteObject.ownSpriteRenderer.sprite = originSprite;
 			}

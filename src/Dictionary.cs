@@ -55,7 +55,7 @@ public class Dictionary : Unit {
 
 		if(coll.Length > 0) {
 			for(int i = 0, count = coll.Length; i < count; i++)
-				BulletManager.Instance.ActivateAlphabetMissile(CenterPosition, coll[i].transform, color[Util.GetRand(1, 4)], Util.GetRand(ownInfo.minAttack, ownInfo.maxAttack + 1));
+				BulletManager.Instance.ActivateAlphabetMissile(CenterPosition, coll[i].transform, color[Util.GetRand(0, 4)], Util.GetRand(ownInfo.minAttack, ownInfo.maxAttack + 1));
 		}
 	}
 }

@@ -50,18 +50,20 @@ public class GroundManager : MonoBehaviour
             bool pass = false;
             Vector2 vec = new Vector2(Util.GetRand(-120f, 120f), Util.GetRand(-60f, 60f));
 
-            // The spacing check only breaks the inner loop; pass is set true on the first pass
-            // regardless, so each grass sprite gets one fresh random position whether or not it
-            // lies within 1 unit of an earlier one.
+            // A position within 1 unit of an earlier grass sprite is drawn again.
             while (!pass)
             {
+                pass = true;
                 for (int j = 0; j < grassList.Count; j++)
                 {
                     if (Vector2.Distance(grassList[j].ownTransform.position, vec) < 1f)
+                    {
+                        pass = false;
                         break;
+                    }
                 }
-                pass = true;
-                vec = new Vector2(Util.GetRand(-120f, 120f), Util.GetRand(-60f, 60f));
+                if (!pass)
+                    vec = new Vector2(Util.GetRand(-120f, 120f), Util.GetRand(-60f, 60f));
             }
 
             // z = 1 keeps grass at a different depth from ground patterns, which sit at z = 0.

@@ -17,7 +17,7 @@ public class InventoryDictionaryContent : MonoBehaviour
         damageText.text = UnitInfoTable.unitTable [letter].minAttack.ToString () + " - " + UnitInfoTable.unitTable [letter].maxAttack.ToString ();
         // attackRange is clamped to at least 1 and then multiplied by 100, so a range of 0.5 shows
         // as 100.
-        rangeText.text = ((int)Mathf.Clamp (UnitInfoTable.unitTable [letter].attackRange, 1f, UnitInfoTable.unitTable [letter].attackRange + 1f) * 100).ToString ();
+        rangeText.text = ((int)(Mathf.Clamp (UnitInfoTable.unitTable [letter].attackRange, 1f, UnitInfoTable.unitTable [letter].attackRange + 1f) * 100)).ToString ();
         hpText.text = UnitInfoTable.unitTable [letter].hp.ToString ();      
 
         if (DataManager.Instance.alphabetHaveTable [letter])

@@ -40,12 +40,11 @@ public class MissileLauncher : Unit
                 BulletManager.Instance.ActivateMissile(ownSpriteObject.ownTransform.position + new Vector3(-ownSpriteObject.ownSpriteRenderer.sprite.bounds.extents.x * 0.6f, ownSpriteObject.ownSpriteRenderer.sprite.bounds.size.y), targetTransform, damage / 2, gameObject.tag, true, false);
                 BulletManager.Instance.ActivateMissile(ownSpriteObject.ownTransform.position + new Vector3(ownSpriteObject.ownSpriteRenderer.sprite.bounds.extents.x * 0.6f, ownSpriteObject.ownSpriteRenderer.sprite.bounds.size.y), targetTransform, damage / 2, gameObject.tag, false, false);
 
-                // The sprite is reset only on a shot; if the target is lost, the loop breaks with
-                // the last animation frame still shown.
                 ownSpriteObject.ownSpriteRenderer.sprite = originSprite;
                 break;
             }
             ownSpriteObject.ownSpriteRenderer.sprite = aniSpriteList[nowAni]; 
         }
+        ownSpriteObject.ownSpriteRenderer.sprite = originSprite;
     }
 }

@@ -31,7 +31,10 @@ public class MoneyUI : MonoBehaviour
 
     private void OnDisable()
     {
-        DataManager.Instance.onMoneyChange -= OnMoneyChange;
+        if (SceneManager.GetActiveScene().name.Equals("game"))
+            GameManager.Instance.onGetMoneyChange -= OnMoneyChange;
+        else
+            DataManager.Instance.onMoneyChange -= OnMoneyChange;
     }
 
     private void OnMoneyChange(int _value)

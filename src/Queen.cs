@@ -43,5 +43,6 @@ public class Queen : Unit
             }
             ownSpriteObject.ownSpriteRenderer.sprite = aniSpriteList[nowAni]; 
         }
+        ownSpriteObject.ownSpriteRenderer.sprite = originSprite;
     }
 }

@@ -53,6 +53,7 @@ public class Tank : Unit {
             ownSpriteObject.ownSpriteRenderer.sprite = aniSpriteList[nowAni];
         }
 
+        ownSpriteObject.ownSpriteRenderer.sprite = originSprite;
         isCanControl = true;
     }
 }

@@ -192,6 +192,7 @@ public class Unit : MonoBehaviour {
 		ownSpriteObject.ownTransform.position = new Vector3(_spawnPos.x, _spawnPos.y, _spawnPos.y);
 		
 		ownSpriteObject.ownSpriteRenderer.sprite = _sprite;
+		originSprite = _sprite;
 		
 		gameObject.tag = _tag;
 		targetTransform = null;
@@ -256,8 +257,6 @@ public class Unit : MonoBehaviour {
 		ownCapsuleCollider.offset = new Vector2(0f, ownSpriteObject.ownSpriteRenderer.bounds.extents.y * .5f);
 		
 		ownSpriteObject.ownTransform.localScale = Vector3.one;
-		
-		originSprite = _sprite;
 
 		if(_isFirst) {
 			ownCapsuleCollider.enabled = false;
@@ -741,6 +740,8 @@ public class Unit : MonoBehaviour {
 			//남아있는 유닛이 없으면 controller를 끔.
 			if(controller.unitList.Count <= 0) 
 				controller.gameObject.SetActive(false);
+
+			ownSpriteObject.ownTransform.gameObject.SetActive(false);
 		});
 	}
 							

@@ -53,6 +53,11 @@ public class BattleTests
         Play.Wait(1f);
         Assert.True(Vector2.Distance(stood, squad.CenterPosition) < 0.2f);
         Assert.Equal(11.6f, Camera.main.orthographicSize, 2);
+
+        // Far up, the camera's top edge stops at the vertical limit.
+        Engine.SetPointer(true, new Vector2(540f, 1900f));
+        Play.Wait(12f);
+        Assert.True(Camera.main.ScreenToWorldPoint(new Vector2(0f, Camera.main.pixelHeight)).y <= 40f + 5f * Camera.main.orthographicSize / 11f);
     }
 
     [Fact]
@@ -321,7 +326,7 @@ public class BattleTests
     [Fact]
     public void PrisonIsPointedAtBrokenAndItsPrisonerWalksOff()
     {
-        Arena.Open();
+        Arena.Open(new Dictionary<string, int> { { "Level_D", 5 } });
         RescueUnit prison = GameManager.Instance.rescueUnit;
         Text meter = GameManager.Instance.prisonNavigation.meterText;
         Play.Wait(0.1f);
@@ -332,6 +337,11 @@ public class BattleTests
         prison.transform.position = new Vector3(1f, 1f, 1f);
         Play.Wait(0.1f);
         Assert.False(meter.gameObject.activeSelf);
+
+        // The squad's level-5 D hits the jail as it hits units: 4 added to its low roll of 4, past
+        // its high roll of 6, so every hit is 8.
+        Assert.True(Arena.Ever(3f, () => prison.CurHP < 300));
+        Assert.Equal(300 - 8, prison.CurHP);
 
         prison.CurHP = 8;
         Arena.Friendly('A', -0.5f, 2.5f);
